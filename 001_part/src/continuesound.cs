@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[System.Serializable]
+public partial class continuesound : MonoBehaviour {
+
+	public virtual void Start () {
+		// Skips spawning when a "MM"-tagged object exists, preventing duplicate music across
+		// reloads.
+		if(!GameObject.FindGameObjectWithTag("MM"))
+		{
+			Transform m = (Transform)Instantiate(musicPrefab,transform.position,Quaternion.identity);
+			m.name = musicPrefab.name;
+			
+			// Keeps the player alive through scene loads so music continues uninterrupted.
+			DontDestroyOnLoad(m);
+		}
+	}
+}
