@@ -3,6 +3,9 @@ using UnityEngine;
 [System.Serializable]
 public partial class continuesound : MonoBehaviour {
 
+	// The music object's prefab, tagged "MM".
+	public Transform musicPrefab;
+
 	public virtual void Start () {
 		// Skips spawning when a "MM"-tagged object exists, preventing duplicate music across
 		// reloads.
