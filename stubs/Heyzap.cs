@@ -8,7 +8,8 @@ namespace Heyzap
     public static class HeyzapAds
     {
         /// <summary>
-        /// Starts a fresh session: display listeners and fetched ads of an earlier start are dropped.
+        /// Starts a fresh session: display listeners, fetched ads and closedEarly of an earlier start
+        /// are dropped.
         /// </summary>
         public static void Start(string publisherId, int options)
         {
@@ -97,10 +98,16 @@ namespace Heyzap
         static AdDisplayListener listener;
         static bool available;
 
+        /// <summary>
+        /// Set to have the player close the next rewarded ads before their end.
+        /// </summary>
+        public static bool closedEarly;
+
         internal static void Reset()
         {
             listener = null;
             available = false;
+            closedEarly = false;
         }
 
         public static void SetDisplayListener(AdDisplayListener displayListener)
@@ -134,7 +141,7 @@ namespace Heyzap
             Report("show");
             if (rewarded)
             {
-                Report("incentivized_result_complete");
+                Report(closedEarly ? "incentivized_result_incomplete" : "incentivized_result_complete");
             }
             Report("hide");
         }

@@ -119,7 +119,7 @@ namespace Tests
         }
 
         [Fact]
-        public void IncentivizedAdIsFetchedAtStartAndAfterCompletion()
+        public void IncentivizedAdIsFetchedAtStartAndAfterEachResult()
         {
             foreach (bool callbacks in new[] { true, false })
             {
@@ -127,6 +127,9 @@ namespace Tests
                 prefab.enableIncentivizedAdCallbacks = callbacks;
                 EzAds ads = Place(prefab);
                 Assert.True(ads.IsIncentivizedAdAvailable());
+                ads.ShowIncentivizedAd();
+                Assert.True(ads.IsIncentivizedAdAvailable());
+                Heyzap.HZIncentivizedAd.closedEarly = true;
                 ads.ShowIncentivizedAd();
                 Assert.True(ads.IsIncentivizedAdAvailable());
                 ClearScene();

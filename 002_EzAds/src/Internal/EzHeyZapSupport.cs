@@ -257,16 +257,16 @@ namespace Ez.Ads.Internal
                 {
                     var incentivizedAdCallback = new HZIncentivizedAd.AdDisplayListener((string adState, string adTag) =>
                     {
-                        // Callbacks off: only re-fetch after failed, fetch_failed or complete,
-                        // then stop. An incomplete result does not re-fetch here, unlike the
-                        // forwarding path.
+                        // Callbacks off: only re-fetch after failed, fetch_failed or a result,
+                        // then stop.
                         if (!enableIncentivizedAdCallbacks)
                         {
                             if (!disableAutomaticFetching)
                             {
                                 if ((adState.Equals("failed") ||
                                      adState.Equals("fetch_failed") ||
-                                     adState.Equals("incentivized_result_complete")))
+                                     adState.Equals("incentivized_result_complete") ||
+                                     adState.Equals("incentivized_result_incomplete")))
                                 {
                                     IncentivizedFetch();
                                 }
