@@ -11,11 +11,11 @@ public partial class continuesound : MonoBehaviour {
 		// reloads.
 		if(!GameObject.FindGameObjectWithTag("MM"))
 		{
-			Transform m = (Transform)Instantiate(musicPrefab,transform.position,Quaternion.identity);
-			m.name = musicPrefab.name;
+			Transform music = (Transform)Instantiate(musicPrefab,transform.position,Quaternion.identity);
+			music.name = musicPrefab.name;
 			
 			// Keeps the player alive through scene loads so music continues uninterrupted.
-			DontDestroyOnLoad(m);
+			DontDestroyOnLoad(music);
 		}
 	}
 }

@@ -159,15 +159,15 @@ namespace Ez.Ads.Internal
             {
                 // Each flag adds one bit. For example, disableAutomaticFetching plus amazonStore
                 // gives 1 | 4 = 5, and all seven give 127.
-                int Options = 0;
-                Options = disableAutomaticFetching ? Options | 1 : Options;
-                Options = installTrackingOnly ? Options | 2 : Options;
-                Options = amazonStore ? Options | 4 : Options;
-                Options = disableMediation ? Options | 8 : Options;
-                Options = disableAutomaticIAPRecording ? Options | 16 : Options;
-                Options = nativeAdsOnly ? Options | 32 : Options;
-                Options = childDirectedAds ? Options | 64 : Options;
-                HeyzapAds.Start(publisherId, Options);
+                int options = 0;
+                options = disableAutomaticFetching ? options | 1 : options;
+                options = installTrackingOnly ? options | 2 : options;
+                options = amazonStore ? options | 4 : options;
+                options = disableMediation ? options | 8 : options;
+                options = disableAutomaticIAPRecording ? options | 16 : options;
+                options = nativeAdsOnly ? options | 32 : options;
+                options = childDirectedAds ? options | 64 : options;
+                HeyzapAds.Start(publisherId, options);
             }
 
             #endregion
