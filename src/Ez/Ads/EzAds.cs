@@ -12,8 +12,8 @@ namespace Ez.Ads
     public class EzAds : Singleton<EzAds>
     {
         /// <summary>
-        /// Only the shown code's choice is stored here; every call below goes to the Heyzap
-        /// component whatever value is selected.
+        /// Only the choice is stored here; every call below goes to the Heyzap component whatever
+        /// value is selected.
         /// </summary>
         public enum SupportedAdPlatforms
         {

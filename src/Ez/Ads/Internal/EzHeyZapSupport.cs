@@ -456,7 +456,7 @@ namespace Ez.Ads.Internal
         }
         #endregion
 
-        #region Interstitital Ads
+        #region Interstitial Ads
 
         public void ShowInterstitialAd()
         {
